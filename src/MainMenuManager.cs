@@ -233,6 +233,9 @@ public class MainMenuManager : MonoBehaviour {
                                     MenuPanels[i].SetActive(false);
                                 }
                             }
+                            // The run reads the selected car's stats as MaxSpeed and Turbo.
+                            PlayerPrefs.SetInt("MaxSpeed", PlayerPrefs.GetInt("Car" + (PlayerPrefs.GetInt("SelectedCar") + 1) + "MaxSpeed"));
+                            PlayerPrefs.SetInt("Turbo", PlayerPrefs.GetInt("Car" + (PlayerPrefs.GetInt("SelectedCar") + 1) + "Turbo"));
                             // Loads by build index 1, unlike LoadGamePlay, which loads by name.
                             SceneManager.LoadScene(1);
 

@@ -102,8 +102,8 @@ public class PlayerController : MonoBehaviour
 
         carHits = 0;
 
-        // An unset "MaxSpeed" reads 0, so the car does not accelerate until a power-up raises
-        // Speed.
+        // The menu saves the selected car's "MaxSpeed" when it starts the run; an unset key reads 0,
+        // and then the car does not accelerate until a power-up raises Speed.
         MaxSpeed = PlayerPrefs.GetInt("MaxSpeed");
 
         TurboTime = PlayerPrefs.GetInt("Turbo");
