@@ -136,14 +136,14 @@ public static class Scenes
             Make("floor", room.transform).transform.localScale = new Vector3(12, 1, length);
             for (int i = 0; i < 3; i++)
             {
-                var coin = Pickup("Coin", "Coins", room.transform, -209, -40 + 10 * i, 0.5f);
+                var coin = Pickup("Coin", "Coins", room.transform, -209, 10 * i, 0.5f);
                 coin.layer = LayerMask.NameToLayer("Coins");
                 coin.AddComponent<MgnetCollectable>();
             }
-            Pickup("MagnetPickup", "Magnet", room.transform, -213, 0, 1);
-            Pickup("ShieldPickup", "Shield", room.transform, -205, 10, 1);
-            Pickup("TurboPickup", "Turbo", room.transform, -213, 20, 1);
-            Pickup("TimerPickup", "Timer", room.transform, -205, 30, 1);
+            Pickup("MagnetPickup", "Magnet", room.transform, -213, -45, 1);
+            Pickup("ShieldPickup", "Shield", room.transform, -205, -40, 1);
+            Pickup("TurboPickup", "Turbo", room.transform, -213, -35, 1);
+            Pickup("TimerPickup", "Timer", room.transform, -205, -30, 1);
             return room;
         }
         GameObject TrafficCar(string name, Transform parent, float speed, float z)
@@ -196,10 +196,10 @@ public static class Scenes
         ground.currentRooms = new List<GameObject>();
 
         var traffic = Make("TrafficGenerator").AddComponent<TrafficGenerator>();
-        traffic.TrafficCars = new[] { TrafficCar("RedCar", prefabs, 30, 0), TrafficCar("BlueCar", prefabs, 25, 0) };
+        traffic.TrafficCars = new[] { TrafficCar("RedCar", prefabs, 10, 0), TrafficCar("BlueCar", prefabs, 8, 0) };
         traffic.SpawnInterval = 2;
         traffic.SpawnDistance = 120;
-        TrafficCar("TrafficCar", null, 30, 60);
+        TrafficCar("TrafficCar", null, 10, 60);
         Make("Leaderboard").AddComponent<Leaderboard>();
 
         var cube = Collide(Make("TimeResetCube", null, -209, 0, 2000), 7);

@@ -353,7 +353,7 @@ public class JobTests
 
     [Theory]
     [InlineData(0, "DriveMissionsCompleted", 560)]
-    [InlineData(1, "HitsMissionsCompleted", 320)]
+    [InlineData(1, "HitsMissionsCompleted", 180)]
     public void AMetGoalAddsOneMissionOfItsKindAndOneGem(int missions, string count, int frames)
     {
         PlayerPrefs.SetInt("Missions", missions);
@@ -422,7 +422,7 @@ public class JobTests
         StartRun();
         var coin = Host.Named("Coin");
         var room = coin.transform.parent.gameObject;
-        Run("key A 160");
+        Run("key A 210");
         Assert.False(coin.activeInHierarchy);
         Assert.True(room.activeInHierarchy);
         Assert.Equal("0", Text("Coins"));
