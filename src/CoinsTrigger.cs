@@ -60,9 +60,9 @@ public class CoinsTrigger : MonoBehaviour {
     {
         if (IsGetCoin)
         {
-            // After collection the coin keeps moving at traffic speed, with a fixed sideways and
-            // upward drift, until CoinCall removes it.
-            transform.Translate(1.0f, 2.0f,  (trafficCar.Instance.speed * Time.deltaTime));
+            // After collection the coin keeps moving at traffic speed, drifting 1 unit a second
+            // sideways and 2 upward, until CoinCall removes it.
+            transform.Translate(1.0f * Time.deltaTime, 2.0f * Time.deltaTime,  (trafficCar.Instance.speed * Time.deltaTime));
         }
 
         // Power-ups travel forward at traffic speed every frame, whether collected or not.

@@ -193,11 +193,11 @@ public class GamePlayManager : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("Missions") == 0)
         {
-            Player.GetComponent<PlayerController>().RunGoalTitle.text = "MISSIONS COMPLETED : " + PlayerPrefs.GetInt("DriveMissionsCompleted").ToString();
+            Player.GetComponent<PlayerController>().RunGoalTitle.text = "MISSIONS COMPLETED : " + (PlayerPrefs.GetInt("DriveMissionsCompleted") - 1).ToString();
         }
         else
         {
-            Player.GetComponent<PlayerController>().RunGoalTitle.text = "MISSIONS COMPLETED : " + PlayerPrefs.GetInt("HitsMissionsCompleted").ToString();
+            Player.GetComponent<PlayerController>().RunGoalTitle.text = "MISSIONS COMPLETED : " + (PlayerPrefs.GetInt("HitsMissionsCompleted") - 1).ToString();
         }
 
         // Stores the longest single run; a shorter run leaves it unchanged.

@@ -101,13 +101,17 @@ public class GroundController : MonoBehaviour
         screenWidthInPoints = height * Camera.main.aspect;   // 2
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if(Input.GetKeyDown(KeyCode.C))
             {
             availableRooms = null;
             availableRooms = Mode2Rooms;
         }
+    }
+
+    void FixedUpdate()
+    {
         GenerateRoomIfRequired();  // 3
     }
 }

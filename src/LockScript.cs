@@ -13,8 +13,8 @@ public class LockScript : MonoBehaviour {
     void Start ()
     {
 		// Mode 2 unlocks at 5 completed missions of either kind and mode 3 at 15. The counters
-		// start at 1.
-		if(PlayerPrefs.GetInt("HitsMissionsCompleted") >= 5 || PlayerPrefs.GetInt("DriveMissionsCompleted") >= 5)
+		// start at 1, so 5 completed missions read 6.
+		if(PlayerPrefs.GetInt("HitsMissionsCompleted") >= 6 || PlayerPrefs.GetInt("DriveMissionsCompleted") >= 6)
         {
             PlayMode2.interactable = true;  
             TextMode2.SetActive(false);
@@ -25,7 +25,7 @@ public class LockScript : MonoBehaviour {
             TextMode2.SetActive(true);
         }
 
-        if (PlayerPrefs.GetInt("HitsMissionsCompleted") >= 15 || PlayerPrefs.GetInt("DriveMissionsCompleted") >= 15)
+        if (PlayerPrefs.GetInt("HitsMissionsCompleted") >= 16 || PlayerPrefs.GetInt("DriveMissionsCompleted") >= 16)
         {
             PlayMode3.interactable = true;
             TextMode3.SetActive(false);

@@ -406,13 +406,13 @@ public class MainMenuManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows panel 3 for 4 seconds, then loads the scene named GamePlay.
+    /// Shows the loading panel (2) for 4 seconds, then loads the scene named GamePlay.
     /// </summary>
     void LoadingScreen()
     {
         for (int i = 0; i < MenuPanels.Length; ++i)
         {
-            if (i == 3)
+            if (i == 2)
             {
                 MenuPanels[i].SetActive(true);
             }

@@ -251,9 +251,6 @@ public class PlayerController : MonoBehaviour
 
         PlayerPos = transform.position;
         transform.Translate(Vector3.forward * Time.deltaTime * Speed);            
-        // Keeps the steering below within x -215 to -203; the forward move above runs in local
-        // space before this.
-        PlayerPos.x = Mathf.Clamp(PlayerPos.x, -215f, -203f);
 
 
         if (Input.GetKey(KeyCode.D))
@@ -313,6 +310,10 @@ public class PlayerController : MonoBehaviour
                 transform.position = new Vector3(PlayerPos.x, transform.position.y, transform.position.z);
             }
         }
+
+        // Keeps the steering above within x -215 to -203.
+        PlayerPos.x = Mathf.Clamp(PlayerPos.x, -215f, -203f);
+        transform.position = new Vector3(PlayerPos.x, transform.position.y, transform.position.z);
     }
 
     /// <summary>

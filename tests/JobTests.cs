@@ -79,9 +79,9 @@ public class JobTests
     }
 
     [Theory]
-    [InlineData(4, 4, false, false)]
-    [InlineData(5, 14, true, false)]
-    [InlineData(1, 15, true, true)]
+    [InlineData(5, 5, false, false)]
+    [InlineData(6, 15, true, false)]
+    [InlineData(1, 16, true, true)]
     public void ModesUnlockAtFiveAndFifteenMissionsOfEitherKind(int hits, int drives, bool mode2, bool mode3)
     {
         PlayerPrefs.SetInt("HitsMissionsCompleted", hits);
@@ -369,7 +369,7 @@ public class JobTests
     [InlineData(4, "Mode1Room(Clone)")]
     public void RoomsOfTheChosenModeAreAddedAheadAndRemovedBehind(int mode, string room)
     {
-        PlayerPrefs.SetInt("HitsMissionsCompleted", 15);
+        PlayerPrefs.SetInt("HitsMissionsCompleted", 16);
         OpenMenu();
         Run("click PlayMode" + mode, "click PlayCalled", "click Start");
         var rooms = Get<GroundController>("Player").currentRooms;
