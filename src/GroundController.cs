@@ -8,67 +8,67 @@ using System.Collections.Generic;
 public class GroundController : MonoBehaviour
 {
     /*Level channging logic*/
-    public GameObject[] availableRooms;    // 1
+    public GameObject[] availableRooms;
 
     public GameObject[] Mode1Rooms;
     public GameObject[] Mode2Rooms;
     public GameObject[] Mode3Rooms;
 
-    public List<GameObject> currentRooms;  // 2
+    public List<GameObject> currentRooms;
 
-    private float screenWidthInPoints;     // 3
+    private float screenWidthInPoints;
 
     public GameObject MyCurrentRoom;
     int i;
 
-    private void AddRoom(float farhtestRoomEndX)  //1
+    private void AddRoom(float farhtestRoomEndX)
     {
-        int randomRoomIndex = Random.Range(0, availableRooms.Length);            // 2
+        int randomRoomIndex = Random.Range(0, availableRooms.Length);
 
-        GameObject room = (GameObject)Instantiate(availableRooms[randomRoomIndex]);  // 3
+        GameObject room = Instantiate(availableRooms[randomRoomIndex]);
        
         // Placement width is the floor z-scale plus 196.45. A scale of 100 puts the centre 148.225
         // past the previous end.
-        float roomWidth = room.transform.FindChild("floor").localScale.z + 196.45f;    // 4
+        float roomWidth = room.transform.FindChild("floor").localScale.z + 196.45f;
 
-        float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;                  // 5
-        room.transform.position = new Vector3(0, 0, roomCenter);   // 6
+        float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;
+        room.transform.position = new Vector3(0, 0, roomCenter);
         currentRooms.Add(room);
         i++;
     }
 
-    private void GenerateRoomIfRequired()  // 2
+    private void GenerateRoomIfRequired()
     {
-        List<GameObject> roomsToRemove = new List<GameObject>();                   // 1
-        bool addRooms = true;                                                      // 2
+        List<GameObject> roomsToRemove = new List<GameObject>();
+        bool addRooms = true;
         // All positions below are z values despite the X names.
-        float playerX = transform.position.z;                                      // 3
-        float removeRoomX = playerX - screenWidthInPoints;                         // 4
-        float addRoomX = playerX + screenWidthInPoints;                            // 5
+        float playerX = transform.position.z;
+        float removeRoomX = playerX - screenWidthInPoints;
+        float addRoomX = playerX + screenWidthInPoints;
         // With no rooms this stays 0, so the first room is placed just past z 0.
-        float farhtestRoomEndX = 0;                                                // 6
-        foreach (var room in currentRooms)                                         // 7
+        float farhtestRoomEndX = 0;
+        foreach (var room in currentRooms)
         {
-            float roomWidth = room.transform.FindChild("floor").localScale.z;           // 8
-            float roomStartX = room.transform.position.z - (roomWidth * 0.5f);     // 9
-            float roomEndX = roomStartX + roomWidth;                               // 10
-            if (roomStartX > addRoomX)                                             // 11
+            float roomWidth = room.transform.FindChild("floor").localScale.z;
+            float roomStartX = room.transform.position.z - (roomWidth * 0.5f);
+            float roomEndX = roomStartX + roomWidth;
+            if (roomStartX > addRoomX)
                 addRooms = false;
             // Rooms are collected here and removed after the loop, since a List cannot change
             // during foreach.
-            if (roomEndX < removeRoomX)                                            // 12
+            if (roomEndX < removeRoomX)
                 roomsToRemove.Add(room);
-            farhtestRoomEndX = Mathf.Max(farhtestRoomEndX, roomEndX);              // 13
+            farhtestRoomEndX = Mathf.Max(farhtestRoomEndX, roomEndX);
         }
 
-        foreach (var room in roomsToRemove)                                        // 14
+        foreach (var room in roomsToRemove)
         {
-            currentRooms.Remove(room);                                             // 15
-            Destroy(room);                                                         // 16
+            currentRooms.Remove(room);
+            Destroy(room);
         }
 
         // At most one room is added per FixedUpdate.
-        if (addRooms)                                                              // 17
+        if (addRooms)
             AddRoom(farhtestRoomEndX);
     }
 
@@ -97,8 +97,8 @@ public class GroundController : MonoBehaviour
 
 
         // With orthographic size 5 and aspect 16:9, the look-ahead is about 17.8 units.
-        float height = 2.0f * Camera.main.orthographicSize;  // 1
-        screenWidthInPoints = height * Camera.main.aspect;   // 2
+        float height = 2.0f * Camera.main.orthographicSize;
+        screenWidthInPoints = height * Camera.main.aspect;
     }
 
     void Update()
@@ -112,6 +112,6 @@ public class GroundController : MonoBehaviour
 
     void FixedUpdate()
     {
-        GenerateRoomIfRequired();  // 3
+        GenerateRoomIfRequired();
     }
 }

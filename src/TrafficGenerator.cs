@@ -34,7 +34,7 @@ public class TrafficGenerator : MonoBehaviour {
             if (SinceLastCar >= SpawnInterval)
             {
                 SinceLastCar = 0.0f;
-                GameObject car = (GameObject)Instantiate(TrafficCars[Random.Range(0, TrafficCars.Length)]);
+                GameObject car = Instantiate(TrafficCars[Random.Range(0, TrafficCars.Length)]);
                 // Within the x range that PlayerController keeps the player's steering in.
                 car.transform.position = new Vector3(Random.Range(-215.0f, -203.0f), car.transform.position.y, Player.transform.position.z + SpawnDistance);
             }
