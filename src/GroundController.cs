@@ -19,9 +19,9 @@ public class GroundController : MonoBehaviour
     private float screenWidthInPoints;
 
     public GameObject MyCurrentRoom;
-    int i;
+    int roomsAdded;
 
-    private void AddRoom(float farhtestRoomEndX)
+    private void AddRoom(float farthestRoomEndZ)
     {
         int randomRoomIndex = Random.Range(0, availableRooms.Length);
 
@@ -31,34 +31,33 @@ public class GroundController : MonoBehaviour
         // past the previous end.
         float roomWidth = room.transform.FindChild("floor").localScale.z + 196.45f;
 
-        float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;
+        float roomCenter = farthestRoomEndZ + roomWidth * 0.5f;
         room.transform.position = new Vector3(0, 0, roomCenter);
         currentRooms.Add(room);
-        i++;
+        roomsAdded++;
     }
 
     private void GenerateRoomIfRequired()
     {
         List<GameObject> roomsToRemove = new List<GameObject>();
         bool addRooms = true;
-        // All positions below are z values despite the X names.
-        float playerX = transform.position.z;
-        float removeRoomX = playerX - screenWidthInPoints;
-        float addRoomX = playerX + screenWidthInPoints;
+        float playerZ = transform.position.z;
+        float removeRoomZ = playerZ - screenWidthInPoints;
+        float addRoomZ = playerZ + screenWidthInPoints;
         // With no rooms this stays 0, so the first room is placed just past z 0.
-        float farhtestRoomEndX = 0;
+        float farthestRoomEndZ = 0;
         foreach (var room in currentRooms)
         {
             float roomWidth = room.transform.FindChild("floor").localScale.z;
-            float roomStartX = room.transform.position.z - (roomWidth * 0.5f);
-            float roomEndX = roomStartX + roomWidth;
-            if (roomStartX > addRoomX)
+            float roomStartZ = room.transform.position.z - (roomWidth * 0.5f);
+            float roomEndZ = roomStartZ + roomWidth;
+            if (roomStartZ > addRoomZ)
                 addRooms = false;
             // Rooms are collected here and removed after the loop, since a List cannot change
             // during foreach.
-            if (roomEndX < removeRoomX)
+            if (roomEndZ < removeRoomZ)
                 roomsToRemove.Add(room);
-            farhtestRoomEndX = Mathf.Max(farhtestRoomEndX, roomEndX);
+            farthestRoomEndZ = Mathf.Max(farthestRoomEndZ, roomEndZ);
         }
 
         foreach (var room in roomsToRemove)
@@ -69,7 +68,7 @@ public class GroundController : MonoBehaviour
 
         // At most one room is added per FixedUpdate.
         if (addRooms)
-            AddRoom(farhtestRoomEndX);
+            AddRoom(farthestRoomEndZ);
     }
 
     // Use this for initialization
