@@ -130,16 +130,16 @@ public class PlayerController : MonoBehaviour
 
             DistCoveredText.text = Mathf.RoundToInt(DistanceCovered).ToString() + " / " + (GamePlayManager.Instance.TotalDistance * PlayerPrefs.GetInt("DriveMissionsCompleted")).ToString() + " m";
 
-            RunGoalText.text = "Drive " + Mathf.RoundToInt((GamePlayManager.Instance.TotalDistance * PlayerPrefs.GetInt("DriveMissionsCompleted"))).ToString() + " m";
+            RunGoalText.text = "Drive " + (GamePlayManager.Instance.TotalDistance * PlayerPrefs.GetInt("DriveMissionsCompleted")).ToString() + " m";
         }
 
         else
         {
-            PausedText.text = Mathf.RoundToInt(carHits).ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString();
+            PausedText.text = carHits.ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString();
 
             RunGoalText.text =  "HIT " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString() + " CARS";
 
-            DistCoveredText.text = Mathf.RoundToInt(carHits).ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString();
+            DistCoveredText.text = carHits.ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString();
         }
 
         if (PlayerPrefs.GetInt("Missions") == 0)
@@ -171,9 +171,7 @@ public class PlayerController : MonoBehaviour
             // Straight-line distance from the start point, not the length of the path driven.
             DistanceCovered = Vector3.Distance(FinalPos, InitPos);
             
-            var roundedDistance = Mathf.Round(DistanceCovered); 
-
-            GamePlayManager.Instance.Distance.text = roundedDistance.ToString();
+            GamePlayManager.Instance.Distance.text = Mathf.Round(DistanceCovered).ToString();
         }
 
         // The *TimeLeft fields count up from 0 to the duration; calling the power-up again
