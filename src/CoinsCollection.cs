@@ -24,10 +24,10 @@ public class CoinsCollection : MonoBehaviour
         float maxSpeed = 100;
         float Radius = 10;
 
-        int layerMask = LayerMask.NameToLayer("Coins");
+        int coinsLayer = LayerMask.NameToLayer("Coins");
         Vector3 myPos = gameObject.transform.position;
 
-        Collider[] coins = Physics.OverlapSphere(myPos, Radius,1 << layerMask);
+        Collider[] coins = Physics.OverlapSphere(myPos, Radius,1 << coinsLayer);
 
         foreach(Collider coin in coins)
         {

@@ -323,11 +323,11 @@ public class PlayerController : MonoBehaviour
 
         float magnetSize = 10f;
 
-        int m_LayerMask = LayerMask.NameToLayer("Coins");
+        int coinsLayer = LayerMask.NameToLayer("Coins");
 
         Vector3 Position = transform.position;
 
-        Collider[] coins = Physics.OverlapSphere(Position, magnetSize, 1 << m_LayerMask);
+        Collider[] coins = Physics.OverlapSphere(Position, magnetSize, 1 << coinsLayer);
 
         foreach (var c in coins)
         {
